@@ -121,7 +121,7 @@ namespace CalendarControl
         /// </summary>
         /// <param name="target"></param>
         /// <param name="toggles"></param>
-        private void SetNormalAndDisable(GameObject target, Toggle[] toggles)
+        protected void SetNormalAndDisable(GameObject target, Toggle[] toggles)
         {
             // The normal date sprite is also used as the disabled sprite, so disabled dates look
             // normal.
@@ -156,7 +156,7 @@ namespace CalendarControl
         /// </summary>
         /// <param name="target"></param>
         /// <param name="toggles"></param>
-        private void SetCheckmark(GameObject target, Toggle[] toggles)
+        protected void SetCheckmark(GameObject target, Toggle[] toggles)
         {
             AssetSprite checkmarkSprite = new AssetSprite
             {
@@ -180,7 +180,7 @@ namespace CalendarControl
         /// </summary>
         /// <param name="target"></param>
         /// <param name="toggles"></param>
-        private void SetHighlighted(GameObject target, Toggle[] toggles)
+        protected void SetHighlighted(GameObject target, Toggle[] toggles)
         {
             AssetSprite dateTimeHighlightedSprite = new AssetSprite
             {
@@ -208,7 +208,7 @@ namespace CalendarControl
         /// </summary>
         /// <param name="target"></param>
         /// <param name="toggles"></param>
-        private void SetPressed(GameObject target, Toggle[] toggles)
+        protected void SetPressed(GameObject target, Toggle[] toggles)
         {
             AssetSprite dateTimePressedSprite = new AssetSprite
             {
