@@ -49,7 +49,7 @@ namespace UnityEngine
 
 		public T GetComponent<T>()
 		{
-			return components.OfType<T>().FirstOrDefault();
+			return Components<T>().FirstOrDefault();
 		}
 
 		/// <summary>
