@@ -40,13 +40,13 @@ namespace CalendarControl
 		protected override void OnApply(GameObject target)
 		{
 			//NavigationPanel设置皮肤
-			UnityImageSkinSuite nagationPanelImageSuite = new UnityImageSkinSuite
+			UnityImageSkinSuite navigationPanelImageSuite = new UnityImageSkinSuite
 			{
 				DefaultIdentifier = DefaultIdentifier,
 				AssetName = SkinDefine.PanelBackground
 			};
 			// Both panels share the PanelBackground asset.
-			RegisterAsSkin(target.transform.Find("NavigationPanel").gameObject, nagationPanelImageSuite);
+			RegisterAsSkin(target.transform.Find("NavigationPanel").gameObject, navigationPanelImageSuite);
 			//DateTimePanel设置皮肤
 			UnityImageSkinSuite dateTimePanelImageSuite = new UnityImageSkinSuite
 			{
@@ -257,20 +257,20 @@ namespace CalendarControl
 			protected override void OnApply(GameObject target)
 			{
 				//为当前下拉列表设置Image皮肤
-				UnityImageSkinSuite backgroundSkinSuit = new UnityImageSkinSuite
+				UnityImageSkinSuite backgroundSkinSuite = new UnityImageSkinSuite
 				{
 					DefaultIdentifier = DefaultIdentifier,
 					AssetName = SkinDefine.Background
 				};
-				RegisterAsSkin(target, backgroundSkinSuit);
+				RegisterAsSkin(target, backgroundSkinSuite);
 
 				//为Arrow设置Image皮肤
-				UnityImageSkinSuite arrowSkinSuit = new UnityImageSkinSuite
+				UnityImageSkinSuite arrowSkinSuite = new UnityImageSkinSuite
 				{
 					DefaultIdentifier = DefaultIdentifier,
 					AssetName = SkinDefine.DownLevelArrowNormal
 				};
-				RegisterAsSkin(target.transform.Find("Arrow").gameObject, arrowSkinSuit);
+				RegisterAsSkin(target.transform.Find("Arrow").gameObject, arrowSkinSuite);
 			}
 		}
 	}
