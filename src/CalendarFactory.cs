@@ -20,9 +20,7 @@ namespace CalendarControl
 		/// </summary>
 		public IControl Create()
 		{
-			var creator = new CalendarCreator();
-			var controlTemplate = creator.Create();
-			return Mount(controlTemplate);
+			return Mount(new CalendarCreator().Create());
 		}
 
 		/// <summary>
@@ -34,20 +32,13 @@ namespace CalendarControl
 			var control = controlTemplate.AddComponentAndInitialize<CalendarControl>();
 			// Each child is mounted by the factory registered under the type's simple name, so
 			// those names must match the registration keys.
-			var navigationPanel = Mount(controlTemplate.transform.Find("NavigationPanel").gameObject, typeof(UnityImage.UnityImage).Name) as UnityImage.UnityImage;
-			control.NavigationPanel = navigationPanel;
-			var dateTimePanel = Mount(controlTemplate.transform.Find("DateTimePanel").gameObject, typeof(UnityImage.UnityImage).Name) as UnityImage.UnityImage;
-			control.DateTimePanel = dateTimePanel;
-			var yearDropDown = Mount(controlTemplate.transform.Find("NavigationPanel/YearDropdown").gameObject, typeof(UnityDropdown.UnityDropdown).Name) as UnityDropdown.UnityDropdown;
-			control.YearDropDown = yearDropDown;
-			var monthDropDown = Mount(controlTemplate.transform.Find("NavigationPanel/MonthDropdown").gameObject, typeof(UnityDropdown.UnityDropdown).Name) as UnityDropdown.UnityDropdown;
-			control.MonthDropDown = monthDropDown;
-			var preMonth = Mount(controlTemplate.transform.Find("NavigationPanel/PreMonth").gameObject, typeof(UnityButton.UnityButton).Name) as UnityButton.UnityButton;
-			control.PreMonth = preMonth;
-			var nextMonth = Mount(controlTemplate.transform.Find("NavigationPanel/NextMonth").gameObject, typeof(UnityButton.UnityButton).Name) as UnityButton.UnityButton;
-			control.NextMonth = nextMonth;
-			var returnToday = Mount(controlTemplate.transform.Find("NavigationPanel/TodayButton").gameObject, typeof(UnityButton.UnityButton).Name) as UnityButton.UnityButton;
-			control.ReturnToday = returnToday;
+			control.NavigationPanel = Mount(controlTemplate.transform.Find("NavigationPanel").gameObject, typeof(UnityImage.UnityImage).Name) as UnityImage.UnityImage;
+			control.DateTimePanel = Mount(controlTemplate.transform.Find("DateTimePanel").gameObject, typeof(UnityImage.UnityImage).Name) as UnityImage.UnityImage;
+			control.YearDropDown = Mount(controlTemplate.transform.Find("NavigationPanel/YearDropdown").gameObject, typeof(UnityDropdown.UnityDropdown).Name) as UnityDropdown.UnityDropdown;
+			control.MonthDropDown = Mount(controlTemplate.transform.Find("NavigationPanel/MonthDropdown").gameObject, typeof(UnityDropdown.UnityDropdown).Name) as UnityDropdown.UnityDropdown;
+			control.PreMonth = Mount(controlTemplate.transform.Find("NavigationPanel/PreMonth").gameObject, typeof(UnityButton.UnityButton).Name) as UnityButton.UnityButton;
+			control.NextMonth = Mount(controlTemplate.transform.Find("NavigationPanel/NextMonth").gameObject, typeof(UnityButton.UnityButton).Name) as UnityButton.UnityButton;
+			control.ReturnToday = Mount(controlTemplate.transform.Find("NavigationPanel/TodayButton").gameObject, typeof(UnityButton.UnityButton).Name) as UnityButton.UnityButton;
 			return control;
 		}
 
