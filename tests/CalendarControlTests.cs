@@ -113,7 +113,7 @@ namespace CalendarControl.Tests
 			control.SetDateTime(2024, 9, 1);
 			Assert.Equal("1", Text(dates[0], "Day"));
 			control.ReturnToday.GetComponent<Button>().onClick.Invoke();
-			Assert.Equal((DateTime.Today.Year - 1900, DateTime.Today.Month - 1), (control.YearDropDown.GetComponent<Dropdown>().value, control.MonthDropDown.GetComponent<Dropdown>().value));
+			Assert.Equal((DateTime.Today.Year - control.MinYear, DateTime.Today.Month - 1), (control.YearDropDown.GetComponent<Dropdown>().value, control.MonthDropDown.GetComponent<Dropdown>().value));
 		}
 
 		[Fact]
